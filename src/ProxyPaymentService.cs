@@ -1,0 +1,86 @@
+using System;
+
+/// <summary>
+/// Forwards every call to the wrapped service so the real implementation can be swapped at runtime.
+/// </summary>
+internal class ProxyPaymentService : AbstractPaymentService {
+    protected AbstractPaymentService paymentService;
+
+    public ProxyPaymentService() {}
+
+    /// <summary>
+    /// Must be called before any other member; every override dereferences paymentService without a
+    /// null check.
+    /// </summary>
+    public void SetPaymentService(AbstractPaymentService paymentService1) {
+        this.paymentService = paymentService1;
+    }
+
+    public override void ProcessGift(GiftResponse giftResponse) {
+        paymentService.ProcessGift(giftResponse);
+    }
+
+    public override AuthRequest GetAuthRequest() {
+        return paymentService.GetAuthRequest();
+    }
+
+    public override void Auth(string userID) {
+        paymentService.Auth(userID);
+    }
+
+    public override void Purchase(PurchaseKind type) {
+        paymentService.Purchase(type);
+    }
+
+    public override void OnFirstRun() {
+        paymentService.OnFirstRun();
+    }
+
+    public override void SyncFriends(string syncData) {
+        paymentService.SyncFriends(syncData);
+    }
+
+    public override string GetClientId() {
+        return paymentService.GetClientId();
+    }
+
+    public override void OnWealthChanged(WealthType type, int newValue, int delta, TransactionType txType, DateTime updateTime) {
+        paymentService.OnWealthChanged(type, newValue, delta, txType, updateTime);
+    }
+
+    public override void ParseParams(string userid = "") {
+        paymentService.ParseParams(userid);
+    }
+
+    public override void IncomeTimerEnded(WealthType wealthType) {
+        paymentService.IncomeTimerEnded(wealthType);
+    }
+
+    public override void CallStreamPublish(ShareObject shareObject, bool automatic) {
+        paymentService.CallStreamPublish(shareObject, automatic);
+    }
+
+    public override void OnAuthorized() {
+        paymentService.OnAuthorized();
+    }
+
+    public override Language GetDefaultLanguage() {
+        return paymentService.GetDefaultLanguage();
+    }
+
+    public override string GetPartnerName() {
+        return paymentService.GetPartnerName();
+    }
+
+    public override void OverwriteUserId(string userid) {
+        paymentService.OverwriteUserId(userid);
+    }
+
+    public override void InviteFriends() {
+        paymentService.InviteFriends();
+    }
+
+    public override void NotifyWhenLivesFull(bool onlyWhenEmpty) {
+        paymentService.NotifyWhenLivesFull(onlyWhenEmpty);
+    }
+}
