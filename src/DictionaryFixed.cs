@@ -1,0 +1,4 @@
+using System.Collections.Generic;
+
+public class DictionaryFixed<K, V> : Dictionary<K, V> {
+}

@@ -1,0 +1,35 @@
+public enum WealthType {
+    RUBIES,
+    LIVES,
+    PREMIUM_ACCOUNT,
+    NO_ADS,
+    BONUS_RUBIES
+}
+
+public enum TransactionType {
+    PurchaseRubies,
+    PurchaseLives,
+    LifeGift,
+    BonusIncome,
+    LifeIncomeByTimer,
+    SpendLife,
+    ReturnLife
+}
+
+public enum PurchaseKind {
+    purchase_rubies,
+    premium_account,
+    no_ads
+}
+
+public enum GiftType {
+    receive_living
+}
+
+/// <summary>
+/// Wallet settings.
+/// </summary>
+public static class RubySetup {
+    public const int MaxLives = 5;
+    public const int LifeToRubyRatio = 10;
+}
