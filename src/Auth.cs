@@ -19,6 +19,10 @@ public static class Auth {
             currentAuth = request;
             loginData = LoginData.Deserialize(answer.www.ResponseText()) ?? new LoginData();
             Debug.Log("Signed in as " + request.uid);
+            // The keys now carry the account's uid: its own wallet and save are read again.
+            Payments.InitPaymentService();
+            The.progress = null;
+            Saves.LoadSaveOrCreateNew();
             The.paymentService.OnAuthorized();
             Wealth.OnAuthorized();
             if (done != null) {

@@ -42,6 +42,16 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>A new run on the same machine: no objects, nobody signed in, PlayerPrefs read back from their file.</summary>
+    protected static void Restart()
+    {
+        Engine.Reset();
+        PlayerPrefs.Reload();
+        Auth.currentAuth = null;
+        The.progress = null;
+        StartGame();
+    }
+
     protected static void SignIn()
     {
         Auth.Authorize(The.paymentService.GetAuthRequest(), null);

@@ -30,7 +30,7 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void ASaveMadeSignedOutIsFoundAfterSignIn()
+    public void ASaveMadeSignedOutIsFoundAfterSignInAndTheAccountsOwnAfterARestart()
     {
         StartGame();
         The.progress.campaigns[Campaign.FirstCampaign].CompleteLevel(2);
@@ -40,6 +40,13 @@ public class SaveTests : GameTest
 
         The.progress = null;
         Assert.Equal(3, (int)Saves.LoadSave(true).campaigns[Campaign.FirstCampaign].maxUnlockedLevelIndex);
+
+        The.progress.campaigns[Campaign.FirstCampaign].CompleteLevel(6);
+        Saves.SaveProgress();
+        Restart();
+        Assert.Equal(3, (int)The.progress.campaigns[Campaign.FirstCampaign].maxUnlockedLevelIndex);
+        SignIn();
+        Assert.Equal(7, (int)The.progress.campaigns[Campaign.FirstCampaign].maxUnlockedLevelIndex);
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public class WalletTests : GameTest
     }
 
     [Fact]
-    public void EachAccountReadsItsOwnWallet()
+    public void EachAccountReadsItsOwnWalletAfterARestart()
     {
         StartGame();
         Wealth.Add(WealthType.RUBIES, 10, TransactionType.BonusIncome);
@@ -65,6 +65,11 @@ public class WalletTests : GameTest
         PlayerPrefs.SetString("wealth", "{broken");
         Wealth.Init();
         Assert.Equal(0, Wealth.Get(WealthType.RUBIES));
+
+        Restart();
+        Assert.Equal(10, Wealth.Get(WealthType.RUBIES));
+        SignIn();
+        Assert.Equal(15, Wealth.Get(WealthType.RUBIES));
     }
 
     [Fact]
