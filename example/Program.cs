@@ -1,6 +1,6 @@
 // Starts the game the way Unity would, doing the engine's part and no more: the game's server
-// stand-in on a free local port, the loader object, the main menu scene, a few seconds of frames,
-// then a click on Login and on Play.
+// stand-in on a free local port, the loader object, the main menu scene (it shows itself and fades
+// in over a few seconds of frames), then a click on Login and on Play.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -20,8 +20,6 @@ public static class Program
         UIEventListener.Get(loginButton).onClick = go => login.Login();
         UIEventListener.Get(ui.playButton.gameObject).onClick = go => ui.PlayGame();
 
-        ui.Show();
-        ui.StartFade();
         Engine.Run(4);
         Console.WriteLine("Fade panel shown after the fade: " + ui.blackFade.transform.parent.gameObject.activeSelf);
 

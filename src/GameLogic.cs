@@ -2,14 +2,19 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The board's input state; the board itself is not in this program.
+/// The Game scene's board: its input state; the rest of the board is not in this program.
 /// </summary>
-public class GameLogic
+public class GameLogic : MonoBehaviour
 {
 	public bool inputLocked;
 
 	/// <summary>Set while a tool waits for a cell; it answers true when it takes the touch.</summary>
 	public Func<CellContent, bool> customTouch;
+
+	void Awake()
+	{
+		The.gameLogic = this;
+	}
 
 	public bool IsInputLocked()
 	{

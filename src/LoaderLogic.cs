@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game's start: sets up the project, statistics, payment service, wallet and save, then loads
-/// the main menu.
+/// the main menu. Its object, which runs the server coroutines, outlives the scene loads.
 /// </summary>
 public class LoaderLogic : MonoBehaviour
 {
@@ -11,6 +11,7 @@ public class LoaderLogic : MonoBehaviour
 
 	void Start()
 	{
+		DontDestroyOnLoad(gameObject);
 		GlobalSetup.SetProjectConfig(null);
 		StatisticCollector.Init();
 		Application.logMessageReceived += OnLog;

@@ -75,6 +75,8 @@ public class MainMenuUi : MonoBehaviour
 	private void Start()
 	{
 		NGUITools.SetActive(playButtonLoading.gameObject, false);
+		Show();
+		StartFade();
 	}
 
 	public void PlayGame()

@@ -12,8 +12,8 @@ public class MenuTests : GameTest
         Assert.Equal(RubySetup.MaxLives, Wealth.Get(WealthType.LIVES));
 
         MainMenuUi ui = Program.BuildMainMenu();
-        ui.Show();
-        ui.StartFade();
+        Engine.Frame();
+        Assert.False(ui.levelEditorButton.gameObject.activeSelf);
         GameObject panel = ui.blackFade.transform.parent.gameObject;
         Assert.Equal(Color.black, ui.blackFade.color);
         Assert.Equal(Screen.width * 3, ui.blackFade.width);
@@ -22,6 +22,7 @@ public class MenuTests : GameTest
         Engine.Run(0.6f);
         Assert.False(panel.activeSelf);
         Assert.False(LoaderLogic.WasBlackScreen);
+        Assert.True(Integration.instance != null);
     }
 
     [Fact]

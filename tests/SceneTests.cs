@@ -40,7 +40,7 @@ public class SceneTests : GameTest
     [Fact]
     public void ATouchReachesTheCandyOnlyWhenTheBoardTakesInput()
     {
-        The.gameLogic = new GameLogic();
+        GameLogic board = new GameObject("Board").AddComponent<GameLogic>();
         Candy candy = new GameObject("Candy").AddComponent<Candy>();
         var cell = new GameObject("Cell");
         cell.AddComponent<CellContent>().cell = new Cell { candy = candy.gameObject };
@@ -48,14 +48,14 @@ public class SceneTests : GameTest
         Engine.Frame();
 
         cell.SendMessage("OnMouseDown");
-        The.gameLogic.inputLocked = true;
+        board.inputLocked = true;
         cell.SendMessage("OnMouseDown");
         cell.SendMessage("OnMouseUp");
         cell.SendMessage("OnMouseDrag");
-        The.gameLogic.inputLocked = false;
-        The.gameLogic.customTouch = c => c == cell.GetComponent<CellContent>();
+        board.inputLocked = false;
+        board.customTouch = c => c == cell.GetComponent<CellContent>();
         cell.SendMessage("OnMouseDown");
-        The.gameLogic.customTouch = null;
+        board.customTouch = null;
         GiftSentPopup.ShowPopup();
         cell.SendMessage("OnMouseDown");
         Assert.Equal(new[] { "down", "up", "drag" }, candy.got);

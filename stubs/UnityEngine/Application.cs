@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's application, log, screen and device facts (UnityEngine).
-// Scenes are not written: LoadLevel only records the level's name. Device facts come from this
-// machine; there is no Android here.
+// Scenes are not written: LoadLevel records the level's name and, as Unity does at the next frame,
+// destroys the old scene's root objects but for those kept with DontDestroyOnLoad. Device facts
+// come from this machine; there is no Android here.
 using System;
 using System.IO;
 using System.Net.NetworkInformation;
@@ -33,6 +34,7 @@ namespace UnityEngine
         {
             Debug.Log("LoadLevel: " + name);
             loadedLevelName = name;
+            Engine.UnloadScene();
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

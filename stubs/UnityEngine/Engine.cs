@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<Coroutine> routines = new List<Coroutine>();
         private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        private static readonly List<GameObject> unloading = new List<GameObject>();
         private static int frameCount;
 
         public static void Frame()
@@ -25,6 +26,8 @@ namespace UnityEngine
             Time.time += step;
             Time.realtimeSinceStartup += step;
             frameCount++;
+            foreach (GameObject go in unloading) DestroyObject(go);
+            unloading.Clear();
             GameObject[] scene = objects.ToArray();
             foreach (Component c in Live(scene))
             {
@@ -50,6 +53,13 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) DestroyObject(go);
             routines.Clear();
+            unloading.Clear();
+        }
+
+        /// <summary>Application.LoadLevel: the root objects of the old scene, but those kept on load, go at the next frame.</summary>
+        internal static void UnloadScene()
+        {
+            unloading.AddRange(objects.FindAll(go => go.transform.parent == null && !go.keptOnLoad));
         }
 
         private static IEnumerable<Component> Live(GameObject[] scene)

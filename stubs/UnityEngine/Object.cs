@@ -12,7 +12,12 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
-        public static void DontDestroyOnLoad(Object target) { }
+        /// <summary>The object (a root object, as in Unity) outlives the next scene loads.</summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? ((Component)target).gameObject;
+            go.keptOnLoad = true;
+        }
 
         public static void Destroy(Object obj)
         {
@@ -103,7 +108,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true;
+        internal bool active = true, keptOnLoad;
 
         public GameObject(string name)
         {
