@@ -243,7 +243,7 @@ public static class Wealth {
         int totalLives = Get(WealthType.LIVES) + addLives;
 
         if (addLives > 0) {
-            AddLocally(WealthType.LIVES, addLives, TransactionType.LifeIncomeByTimer, DateTime.UtcNow);
+            AddLocally(WealthType.LIVES, addLives, TransactionType.LifeIncomeByTimer, save.AddSeconds(1800d * addLives));
             IntegrationCallbacks.OnLiveGained();
         }
 

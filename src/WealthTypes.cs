@@ -22,7 +22,9 @@ public enum PurchaseKind {
     no_ads
 }
 
+/// <summary>unknown, the zero value, is what a gift whose type cannot be read keeps.</summary>
 public enum GiftType {
+    unknown,
     receive_living
 }
 

@@ -23,10 +23,14 @@ public class GiftTests : GameTest
     }
 
     [Fact]
-    public void AGiftWithAnUnknownTypeStillLoadsItsOtherFields()
+    public void AGiftWithAnUnknownTypeStillLoadsItsOtherFieldsButGivesNoLife()
     {
+        StartGame();
+        Wealth.Set(WealthType.LIVES, 2);
         GiftResponse gift = GiftResponse.Deserialize("{\"sender\":\"ann\",\"type\":\"hug\",\"id\":\"7\"}");
-        Assert.Equal(("ann", "7", GiftType.receive_living), (gift.sender, gift.id, gift.type));
+        Assert.Equal(("ann", "7"), (gift.sender, gift.id));
+        The.paymentService.ProcessGift(gift);
+        Assert.Equal(2, Wealth.Get(WealthType.LIVES));
     }
 
     [Fact]

@@ -92,12 +92,14 @@ public class WalletTests : GameTest
     }
 
     [Fact]
-    public void TheNextLifeComesWhenTheIncomeTimerEnds()
+    public void AfterARestartTheNextLifeComesWhenItsPartlyEarnedHalfHourEnds()
     {
         StartGame();
-        Wealth.Set(WealthType.LIVES, 4);
-        Wealth.LastHeartIncrease = DateTime.UtcNow.AddSeconds(-1799);
-        Wealth.CheckAndGiveLives();
+        Wealth.Set(WealthType.LIVES, 3);
+        Wealth.LastHeartIncrease = DateTime.UtcNow.AddSeconds(-3599);
+        Wealth.SaveCurrentState();
+        Restart();
+        Assert.Equal(4, Wealth.Get(WealthType.LIVES));
         Thread.Sleep(1100);
         Engine.Run(1.1f);
         Assert.Equal(5, Wealth.Get(WealthType.LIVES));

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine's PlayerPrefs (UnityEngine): values live in memory; Save writes them
-// to PlayerPrefs.json in the working folder and the first use reads that file back, so a save
-// outlives the process. HOST: DeleteAll clears them, Reload reads the file again as a new run would.
+// Stand-in for the Unity engine's PlayerPrefs (UnityEngine): values live in memory; Save, and the
+// end of the process as Unity's quit, write them to PlayerPrefs.json in the working folder and the
+// first use reads that file back, so they outlive the process. HOST: DeleteAll clears them,
+// Reload reads the file again as a new run would.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -12,6 +14,11 @@ namespace UnityEngine
         private const string FileName = "PlayerPrefs.json";
         private static Dictionary<string, string> strings;
         private static Dictionary<string, int> ints;
+
+        static PlayerPrefs()
+        {
+            AppDomain.CurrentDomain.ProcessExit += delegate { Save(); };
+        }
 
         private static void Load()
         {
