@@ -49,8 +49,7 @@ internal static class Saves
 	public static bool isReady;
     
 	/// <summary>
-	/// Set by SoftSave and by server saves; SaveProgressToServerIfNeeded checks it and never clears
-	/// it here.
+	/// Set by SoftSave; SaveProgressToServerIfNeeded checks it, and a server save clears it.
 	/// </summary>
 	private static bool enqueOnlineSave;
 	
@@ -116,11 +115,11 @@ internal static class Saves
 		
 			if (postOnServer)
 			{
-		        // The flag is set after the upload call, so a throw inside it leaves the flag
+		        // The flag is cleared after the upload call, so a throw inside it leaves the flag
 		        // unchanged.
 		        OnlineSaves.instance.SaveProgress(plainSaveText, profileDescription, hash, true, CurrentSaveFormatVersion);
 				
-				enqueOnlineSave = true;
+				enqueOnlineSave = false;
 			}
 		}
 		catch (Exception e)

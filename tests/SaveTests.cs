@@ -73,7 +73,10 @@ public class SaveTests : GameTest
         Assert.DoesNotContain("POST /save/upload", server.requests);
         Saves.SaveProgressToServerIfNeeded();
         Engine.Frame();
-        Assert.Contains("POST /save/upload", server.requests);
+        Assert.Single(server.requests, "POST /save/upload");
+        Saves.SaveProgressToServerIfNeeded();
+        Engine.Frame();
+        Assert.Single(server.requests, "POST /save/upload");
 
         PlayerPrefs.DeleteAll();
         Auth.currentAuth = null;
