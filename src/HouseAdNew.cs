@@ -33,6 +33,7 @@ public class HouseAdNew : MonoBehaviour {
 	
 	void OnClick() {
 		print("click");
+		if (!loadedinfo) return;
 		StartCoroutine(Makeclick());
 	}
 	
@@ -61,6 +62,7 @@ public class HouseAdNew : MonoBehaviour {
 		}
 
 		string[] arr = howtogetall.Split(new string[]{"-vg-"}, System.StringSplitOptions.None);
+		if (arr.Length < 3) yield break;
 		bannerurl = arr[1].ToString();
 
 		www = new WWW(arr[2].ToString());

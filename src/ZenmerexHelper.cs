@@ -114,6 +114,7 @@ internal class ZenmerexHelper : MonoBehaviour
 	{
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("android.os.Build$VERSION");
 		string release = androidJavaClass.GetStatic<string>("RELEASE");
+		androidJavaClass.Dispose();
 		UnityEngine.Debug.Log("RELEASE:" + release);
 		// Android 4.0.3 gets no ad object, so the ad stays null and both show paths skip the
 		// coroutine.

@@ -119,7 +119,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         public AndroidJavaClass(string className)
         {
@@ -129,6 +129,11 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             return default(T);
+        }
+
+        /// <summary>No Android here: there is no native reference to release.</summary>
+        public void Dispose()
+        {
         }
     }
 }
