@@ -9,7 +9,7 @@ public class Analytics : MonoBehaviour
 
 public class GoogleUniversalAnalytics
 {
-    /// <summary>HOST: the hits received, newest last.</summary>
+    /// <summary>The hits received, newest last.</summary>
     public readonly List<string> hits = new List<string>();
 
     public void sendAppScreenHit(string screenName)

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class Notifications
 {
-    /// <summary>HOST: the notifications now scheduled.</summary>
+    /// <summary>The notifications now scheduled.</summary>
     public static readonly List<KeyValuePair<DateTime, string>> scheduled = new List<KeyValuePair<DateTime, string>>();
 
     public static void RemoveAllLocalNotifications()

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class SocialNetwork
 {
-    /// <summary>HOST: how many times friends were invited, and the last wall post.</summary>
+    /// <summary>How many times friends were invited, and the last wall post.</summary>
     public static int invites;
     public static string lastPost;
 

@@ -16,7 +16,7 @@ public class GameServer
     private readonly Dictionary<string, int> balances = new Dictionary<string, int>();
     private string save = string.Empty, saveHash = string.Empty, saveDescription = string.Empty;
 
-    /// <summary>HOST: every request received, as "METHOD /path?query".</summary>
+    /// <summary>Every request received, as "METHOD /path?query".</summary>
     public readonly List<string> requests = new List<string>();
 
     public void Start(int port)
@@ -31,7 +31,7 @@ public class GameServer
         listener.Close();
     }
 
-    /// <summary>HOST: sets the balance of a wealth type, e.g. BONUS_RUBIES.</summary>
+    /// <summary>Sets the balance of a wealth type, e.g. BONUS_RUBIES.</summary>
     public void SetBalance(string type, int balance)
     {
         lock (balances) balances[type] = balance;

@@ -9,7 +9,7 @@ namespace GoogleMobileAds.Api
         private readonly string adUnitId;
         private bool loaded;
 
-        /// <summary>HOST: how many times an interstitial was shown.</summary>
+        /// <summary>How many times an interstitial was shown.</summary>
         public static int shown;
 
         public InterstitialAd(string adUnitId)

@@ -16,10 +16,10 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
 
-        /// <summary>HOST: set it to NotReachable to play a device without network.</summary>
+        /// <summary>Set it to NotReachable to play a device without network.</summary>
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        /// <summary>HOST: the last URL that OpenURL was asked to open.</summary>
+        /// <summary>The last URL that OpenURL was asked to open.</summary>
         public static string lastURL;
 
         public static string loadedLevelName { get; private set; }

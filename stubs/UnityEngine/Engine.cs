@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (UnityEngine): a simulated clock, the frame
 // (Start, Update, then coroutines), coroutines, cloning of prefabs and destruction.
-// HOST: Engine.Frame() and Engine.Run(seconds) are how the example and the tests drive it;
+// Engine.Frame() and Engine.Run(seconds) are how the example and the tests drive it;
 // Engine.Reset() destroys every object, as a new run of the engine would start with none.
 using System;
 using System.Collections;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's PlayerPrefs (UnityEngine): values live in memory; Save, and the
 // end of the process as Unity's quit, write them to PlayerPrefs.json in the working folder and the
-// first use reads that file back, so they outlive the process. HOST: DeleteAll clears them,
+// first use reads that file back, so they outlive the process. DeleteAll clears them,
 // Reload reads the file again as a new run would.
 using System;
 using System.Collections.Generic;
