@@ -53,7 +53,7 @@ public static class GlobalSetup
 		MultiplayerKind.Deathmatch
 	};
 
-	public static global::System.Collections.Generic.HashSet<Language> AllowedLaunguages = new global::System.Collections.Generic.HashSet<Language>
+	public static HashSet<Language> AllowedLanguages = new HashSet<Language>
 	{
 		Language.English,
 		Language.Russian,
@@ -65,7 +65,7 @@ public static class GlobalSetup
 
 	public static bool CheatsInfo = false;
 
-	internal static global::System.Collections.Generic.HashSet<Campaign> AllowedCampaigns = new global::System.Collections.Generic.HashSet<Campaign>
+	internal static HashSet<Campaign> AllowedCampaigns = new HashSet<Campaign>
 	{
 		Campaign.FirstCampaign,
 		Campaign.SecondCampaign,
@@ -183,7 +183,7 @@ public static class GlobalSetup
 	public static bool IsLanguageAllowed(Language parsed)
 	{
 		// A language must appear in both this hard-coded set and the config's list.
-		return GlobalSetup.AllowedLaunguages.Contains(parsed) && GlobalSetup.projectConfig.Languages.Contains(parsed);
+		return GlobalSetup.AllowedLanguages.Contains(parsed) && GlobalSetup.projectConfig.Languages.Contains(parsed);
 	}
 
 	public static void SetProjectConfig(ProjectConfig config)
@@ -213,9 +213,9 @@ public static class GlobalSetup
 				// Game id is the first three characters of the last dot-separated part of
 				// bundleID; "com.x.steamdef" gives "ste". Substring throws if that part is shorter
 				// than three characters.
-				string text = array[array.Length - 1].Substring(0, 3);
-				Debug.Log("Game Identifier:" + text);
-				GlobalSetup.gameId = text;
+				string id = array[array.Length - 1].Substring(0, 3);
+				Debug.Log("Game Identifier:" + id);
+				GlobalSetup.gameId = id;
 			}
 			// Device id is read only together with the first assignment, even when the config
 			// passed in is null.

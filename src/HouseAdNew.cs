@@ -44,10 +44,10 @@ public class HouseAdNew : MonoBehaviour {
 		print(" load"+ url);
 		WWW www = new WWW( url);
 		yield return www;
-		string howtogetall = "";
+		string answer = "";
 		if ( www.error != null ) {
 			Debug.LogError( www.error );
-			howtogetall = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?><request type=\"textAd\"><htmlString skipoverlaybutton=\"0\"><![CDATA[<body style=" +
+			answer = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?><request type=\"textAd\"><htmlString skipoverlaybutton=\"0\"><![CDATA[<body style=" +
 			"\"text-align:center;margin:0;padding:0;\"><div align=\"center\"><a id=\"mAdserveAdLink\" href=\"http://mads.vascogames.example/md.click.php?zone_" +
 			"id=101&h=71bf2c1c00e14cdd58b8e008e0ff2897&type=normal&campaign_id=65&ad_id=65&c=bWFya2V0Oi8vZGV0YWlscz9pZD1jb20udmcuY29wc3JvYmJlcnM,\" target" +
 			"=\"_self\"><img id=\"mAdserveAdImage\" src=\"http://mads.vascogames.example/data/creative/a44a4eea8797d82f545250f15b7696a8.jpg\" border=\"0\"/>" +
@@ -58,10 +58,10 @@ public class HouseAdNew : MonoBehaviour {
 			"<urltype>link</urltype><refresh>30</refresh><scale>no</scale><skippreflight>no</skippreflight></request>";
 		}
 		else {
-			howtogetall = www.text;
+			answer = www.text;
 		}
 
-		string[] arr = howtogetall.Split(new string[]{"-vg-"}, System.StringSplitOptions.None);
+		string[] arr = answer.Split(new string[]{"-vg-"}, System.StringSplitOptions.None);
 		if (arr.Length < 3) yield break;
 		bannerurl = arr[1].ToString();
 

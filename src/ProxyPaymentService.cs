@@ -12,8 +12,8 @@ internal class ProxyPaymentService : AbstractPaymentService {
     /// Must be called before any other member; every override dereferences paymentService without a
     /// null check.
     /// </summary>
-    public void SetPaymentService(AbstractPaymentService paymentService1) {
-        this.paymentService = paymentService1;
+    public void SetPaymentService(AbstractPaymentService paymentService) {
+        this.paymentService = paymentService;
     }
 
     public override void ProcessGift(GiftResponse giftResponse) {

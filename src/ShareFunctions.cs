@@ -10,7 +10,7 @@ public static class ShareFunctions
 	{
 		ShareImageSize shareImageSize = PartnerSetup.currentPartnerConfig.shareImageSize;
 		Language lCode = LanguageConfig.CurrentLanguage;
-		string text = "wallImages50x50/";
+		string folder = "wallImages50x50/";
 		if (shareImageSize == ShareImageSize.Size_200x200)
 		{
 			// Only English and Russian have 200x200 image sets, so every other language falls back
@@ -24,9 +24,9 @@ public static class ShareFunctions
 				lCode = Language.English;
 				break;
 			}
-			text = "wallImages/" + lCode + "/";
+			folder = "wallImages/" + lCode + "/";
 		}
-		return "http://content.example/cod/egypt/public/images/" + text;
+		return "http://content.example/cod/egypt/public/images/" + folder;
 	}
 
 	/// <summary>
@@ -35,16 +35,16 @@ public static class ShareFunctions
 	/// </summary>
 	public static ShareObject GetShareObjectLevelUp(int level)
 	{
-		DictionaryFixed<string, string> dictionaryFixed = new DictionaryFixed<string, string>();
-		dictionaryFixed.Add("level", level.ToString());
-		string text = string.Concat(new object[]
+		DictionaryFixed<string, string> parameters = new DictionaryFixed<string, string>();
+		parameters.Add("level", level.ToString());
+		string image = string.Concat(new object[]
 		{
 			GetImageFolder(),
 			"LevelUp/LevelUp",
 			The.progress.GetMaxUnlockedCampaign(),
 			".png"
 		});
-		return new ShareObject(ShareActionTypes.LevelUp, text, dictionaryFixed)
+		return new ShareObject(ShareActionTypes.LevelUp, image, parameters)
 		{
 			currentHeroLevel = level
 		};
@@ -55,10 +55,10 @@ public static class ShareFunctions
 	/// </summary>
 	public static ShareObject GetShareObjectBonus(BonusResponse kind)
 	{
-		DictionaryFixed<string, string> dictionaryFixed = new DictionaryFixed<string, string>();
-		string text = GetImageFolder() + "Bonus/" + kind.rewardType + ".png";
+		DictionaryFixed<string, string> parameters = new DictionaryFixed<string, string>();
+		string image = GetImageFolder() + "Bonus/" + kind.rewardType + ".png";
 		// The day is stored from zero, so 1 is added for display: day 0 shows as "1".
-		dictionaryFixed.Add("day", (kind.day + 1).ToString());
+		parameters.Add("day", (kind.day + 1).ToString());
 		RewardType rewardType = kind.rewardType;
 		switch (rewardType)
 		{
@@ -66,28 +66,28 @@ public static class ShareFunctions
 		case RewardType.GOLD:
 		case RewardType.LIFE:
 		case RewardType.STARS:
-			dictionaryFixed.Add("bonusAmount", kind.amount + " " + Localization.Get(kind.rewardType.ToString()));
+			parameters.Add("bonusAmount", kind.amount + " " + Localization.Get(kind.rewardType.ToString()));
 			break;
 		// Items use their own artifact picture and localized name instead of the per-reward-type
 		// bonus image.
 		case RewardType.ITEM:
-			dictionaryFixed.Add("bonusAmount", Localization.Get(kind.name));
-			text = GetImageFolder() + "Artifact/" + kind.name + ".png";
+			parameters.Add("bonusAmount", Localization.Get(kind.name));
+			image = GetImageFolder() + "Artifact/" + kind.name + ".png";
 			break;
 		}
 		BonusType bonusType = kind.bonusType;
 		switch (bonusType)
 		{
 		case BonusType.PER_DAY_CHAINED:
-			return new ShareObject(ShareActionTypes.BonusDaily, text, dictionaryFixed);
+			return new ShareObject(ShareActionTypes.BonusDaily, image, parameters);
 		case BonusType.REFERRAL:
-			return new ShareObject(ShareActionTypes.BonusReferral, text, dictionaryFixed);
+			return new ShareObject(ShareActionTypes.BonusReferral, image, parameters);
 		case BonusType.PER_DAY:
-			return new ShareObject(ShareActionTypes.BonusPerDay, text, dictionaryFixed);
+			return new ShareObject(ShareActionTypes.BonusPerDay, image, parameters);
 		case BonusType.ONE_TIME:
-			return new ShareObject(ShareActionTypes.BonusOneTime, text, dictionaryFixed);
+			return new ShareObject(ShareActionTypes.BonusOneTime, image, parameters);
 		case BonusType.VIP:
-			return new ShareObject(ShareActionTypes.BonusVip, text, dictionaryFixed);
+			return new ShareObject(ShareActionTypes.BonusVip, image, parameters);
 		default:
 			return null;
 		}
@@ -100,26 +100,26 @@ public static class ShareFunctions
 	/// </summary>
 	public static ShareObject GetShareObjectBuyItem(PurchaseKind itemType)
 	{
-		DictionaryFixed<string, string> dictionaryFixed = new DictionaryFixed<string, string>();
+		DictionaryFixed<string, string> parameters = new DictionaryFixed<string, string>();
 		ItemPrice itemPrice = PartnerSetup.currentPartnerConfig.prices[itemType];
-		string text = PurchaseKind.purchase_rubies.ToString();
+		string itemName = PurchaseKind.purchase_rubies.ToString();
 		ShareActionTypes type = ShareActionTypes.BuyItem;
 		if (itemType == PurchaseKind.premium_account)
 		{
-			text = PurchaseKind.premium_account.ToString();
+			itemName = PurchaseKind.premium_account.ToString();
 			type = ShareActionTypes.BuyVip;
 		}
 		else if (itemType == PurchaseKind.no_ads)
 		{
-			text = PurchaseKind.no_ads.ToString();
+			itemName = PurchaseKind.no_ads.ToString();
 			type = ShareActionTypes.BuyNoAds;
 		}
 		else
 		{
-			dictionaryFixed.Add("rubies", (itemPrice.baseRubies + itemPrice.bonusRubies).ToString());
+			parameters.Add("rubies", (itemPrice.baseRubies + itemPrice.bonusRubies).ToString());
 		}
-		string image = GetImageFolder() + "Items/" + text + ".png";
-		ShareObject result = new ShareObject(type, image, dictionaryFixed)
+		string image = GetImageFolder() + "Items/" + itemName + ".png";
+		ShareObject result = new ShareObject(type, image, parameters)
 		{
 			itemType = itemType
 		};

@@ -43,11 +43,11 @@ public abstract class StandalonePaymentService : AbstractPaymentService {
             // reported, so local and server state are not mixed.
             if (Wealth.GetUnreportedTransactionsCount() == 0) {
                 try {
-                    List<W> wealthList = WWWRequestEncoder.DecodeResponseArray(request, W.DeserializeJson);
+                    List<WealthBalance> wealthList = WWWRequestEncoder.DecodeResponseArray(request, WealthBalance.DeserializeJson);
                     if (wealthRequest == null) {
                         return;
                     }
-                    foreach (W w in wealthList) {
+                    foreach (WealthBalance w in wealthList) {
                         // Enum.Parse throws on an unknown type name; the catch below then drops
                         // the rest of the list.
                         WealthType type = (WealthType) Enum.Parse(typeof(WealthType), w.type);

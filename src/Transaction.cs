@@ -116,7 +116,7 @@ public class ReportTransactionsRequest : AbstractRequest {
 }
 
 /// <summary>
-/// Asks the server for the player's balances; the answer is an array of W.
+/// Asks the server for the player's balances; the answer is an array of WealthBalance.
 /// </summary>
 public class GetWealthRequest : AbstractRequest {
     public override string url {
@@ -128,11 +128,11 @@ public class GetWealthRequest : AbstractRequest {
     }
 }
 
-public class W {
+public class WealthBalance {
     public string type;
     public int balance;
 
-    public static W DeserializeJson(JsonObject source) {
-        return new W { type = source.GetString("type"), balance = (int)source.GetLong("balance") };
+    public static WealthBalance DeserializeJson(JsonObject source) {
+        return new WealthBalance { type = source.GetString("type"), balance = (int)source.GetLong("balance") };
     }
 }

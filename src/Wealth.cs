@@ -219,10 +219,10 @@ public static class Wealth {
 
     public static IEnumerator CheckIncome(float delay) {
         yield return new WaitForSeconds(delay);
-        CheckCurrnentIncome();
+        CheckCurrentIncome();
     }
 
-    public static void CheckCurrnentIncome() {
+    public static void CheckCurrentIncome() {
         if (incomeMap.ContainsKey(WealthType.LIVES)) {
             DateTimeTimer timer = incomeMap[WealthType.LIVES];
             if (timer.IsEnded()) {
