@@ -153,10 +153,10 @@ public class LevelProgress
 		
 		result.Add( "_t", "LevelProgress" );
 		PintHelper.PushMemberName( "MaxScores" );
-		result.Add( "MaxScores", (long)MaxScores );
+		result.Add( "MaxScores", MaxScores );
 		PintHelper.PopMemberName();
 		PintHelper.PushMemberName( "TimesFailed" );
-		result.Add( "TimesFailed", (long)TimesFailed );
+		result.Add( "TimesFailed", TimesFailed );
 		PintHelper.PopMemberName();
 		
 		return result;

@@ -47,8 +47,7 @@ public class GiftRequest : AbstractRequest
         if (arrayResult != null) {
             result.uids = new List<string>();
             foreach (JSONValue i in arrayResult) {
-            string a_uids = (string)i.Str;
-            result.uids.Add(a_uids);
+            result.uids.Add(i.Str);
             }
         }
         result.source = source.GetString("source");

@@ -13,13 +13,7 @@ internal class PhpReporter : AbstractStatisticReporter
 		string serialized = WWW.EscapeURL(text);
 		string clientId = WWW.EscapeURL(Auth.GetClientUid());
 		string partner = WWW.EscapeURL(PartnerSetup.partner.ToString());
-		string request = string.Format("{0}?s={1}&clientid={2}&partner={3}", new object[]
-		{
-			StatisticsSetup.PhpUrl,
-			serialized,
-			clientId,
-			partner
-		});
+		string request = string.Format("{0}?s={1}&clientid={2}&partner={3}", StatisticsSetup.PhpUrl, serialized, clientId, partner);
 		Integration.StartCoroutine(PhpReporter.SendRequest(request));
 	}
 

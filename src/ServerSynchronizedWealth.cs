@@ -81,7 +81,7 @@ public class ServerSynchronizedWealth : RequestDecoder<ServerSynchronizedWealth>
     public override string Serialize() {
         var balancesJson = new JsonObject();
         foreach (var kvp in balances) {
-            balancesJson.Add(kvp.Key.ToString(), (long)kvp.Value);
+            balancesJson.Add(kvp.Key.ToString(), kvp.Value);
         }
         var enchantsJson = new JSONArray();
         foreach (WealthType type in enchants) {

@@ -37,13 +37,7 @@ public static class ShareFunctions
 	{
 		DictionaryFixed<string, string> parameters = new DictionaryFixed<string, string>();
 		parameters.Add("level", level.ToString());
-		string image = string.Concat(new object[]
-		{
-			GetImageFolder(),
-			"LevelUp/LevelUp",
-			The.progress.GetMaxUnlockedCampaign(),
-			".png"
-		});
+		string image = GetImageFolder() + "LevelUp/LevelUp" + The.progress.GetMaxUnlockedCampaign() + ".png";
 		return new ShareObject(ShareActionTypes.LevelUp, image, parameters)
 		{
 			currentHeroLevel = level
@@ -59,8 +53,7 @@ public static class ShareFunctions
 		string image = GetImageFolder() + "Bonus/" + kind.rewardType + ".png";
 		// The day is stored from zero, so 1 is added for display: day 0 shows as "1".
 		parameters.Add("day", (kind.day + 1).ToString());
-		RewardType rewardType = kind.rewardType;
-		switch (rewardType)
+		switch (kind.rewardType)
 		{
 		case RewardType.RUBIES:
 		case RewardType.GOLD:
@@ -75,8 +68,7 @@ public static class ShareFunctions
 			image = GetImageFolder() + "Artifact/" + kind.name + ".png";
 			break;
 		}
-		BonusType bonusType = kind.bonusType;
-		switch (bonusType)
+		switch (kind.bonusType)
 		{
 		case BonusType.PER_DAY_CHAINED:
 			return new ShareObject(ShareActionTypes.BonusDaily, image, parameters);
@@ -119,10 +111,9 @@ public static class ShareFunctions
 			parameters.Add("rubies", (itemPrice.baseRubies + itemPrice.bonusRubies).ToString());
 		}
 		string image = GetImageFolder() + "Items/" + itemName + ".png";
-		ShareObject result = new ShareObject(type, image, parameters)
+		return new ShareObject(type, image, parameters)
 		{
 			itemType = itemType
 		};
-		return result;
 	}
 }

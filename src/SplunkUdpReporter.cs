@@ -16,7 +16,7 @@ internal class SplunkUdpReporter : AbstractStatisticReporter
 	public override void Write(GameUpdate gameUpdate)
 	{
 		string s = gameUpdate.Serialize();
-		byte[] bytes = Encoding.UTF8.GetBytes(s.ToCharArray());
+		byte[] bytes = Encoding.UTF8.GetBytes(s);
 		try
 		{
 			this.client.Send(bytes, bytes.Length, this.remoteEndPoint);

@@ -114,8 +114,7 @@ public static class Wealth {
 
     public static float GetNextWealthUpdateDelay(WealthType type) {
         if (incomeMap.TryGetValue(type, out var timer)) {
-            float delay = timer.Left();
-            return delay;
+            return timer.Left();
         }
 
         return 0;

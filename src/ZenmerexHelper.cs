@@ -85,7 +85,7 @@ internal class ZenmerexHelper : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.Log("Wrong level for rate:" + ((object)The.level != null ? The.level.Index.ToString() : "none"));
+			UnityEngine.Debug.Log("Wrong level for rate:" + (The.level != null ? The.level.Index.ToString() : "none"));
 		}
 	}
 
@@ -106,7 +106,7 @@ internal class ZenmerexHelper : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Debug.Log("Wrong level for premium:" + ((object)The.level != null ? The.level.Index.ToString() : "none"));
+			UnityEngine.Debug.Log("Wrong level for premium:" + (The.level != null ? The.level.Index.ToString() : "none"));
 		}
 	}
 

@@ -21,7 +21,7 @@ public struct pint {
     }
 
     public JSONValue EncryptForSave() {
-        return (long)value;
+        return value;
     }
 
     /// <summary>A missing value reads as 0.</summary>
