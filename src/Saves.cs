@@ -53,7 +53,7 @@ internal static class Saves
 	/// </summary>
 	private static bool enqueOnlineSave;
 	
-	private static int CurrentSaveFormatVersion = 1;
+	private static int CurrentSaveFormatVersion = GlobalSetup.CurrentSaveFormatVersion;
 
 	public static string GetSaveTextAndHash(Progress progress, out string localHash)
 	{
