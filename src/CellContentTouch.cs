@@ -3,7 +3,7 @@ using UnityEngine;
 public class CellContentTouch : MonoBehaviour {
 	CellContent cellContent;
 
-	bool choosen = false;
+	bool chosen = false;
 	bool selected = false;
 
 	int sx, sy;

@@ -1,6 +1,6 @@
 using System;
 using ECS;
-using global::MNet;
+using MNet;
 using UnityEngine;
 
 public static class The
